@@ -30,6 +30,15 @@ public class MovingObstacle : MonoBehaviour
         transform.Translate(movement);
     }
 
+    void Hurt(int damage)
+    {
+        health -= damage;
+        if (health <= 0)
+        {
+            Die();
+        }
+    }
+
     void Die()
     {
         Destroy(gameObject);
