@@ -60,10 +60,11 @@ public class Ledge : MonoBehaviour
 	
 	void Decouple()
 	{
-		// The flag stops a second lookup, since the enemy is no longer a child after the first.
-		if (!decoupled)
+		// The flag stops a second lookup, since the enemy is no longer a child after the first. An
+		// enemy shot first has left the parent too, and then there is nothing to free.
+		if (!decoupled && transform.parent.Find("Enemy") != null)
 		{
-			// The parent must have a child named "Enemy" with a Rigidbody.
+			// The parent's child named "Enemy" has a Rigidbody.
 			GameObject enemy = transform.parent.Find("Enemy").gameObject;
 			enemy.GetComponent<Rigidbody>().isKinematic = false;
 			enemy.GetComponent<Rigidbody>().useGravity = true;
