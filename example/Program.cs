@@ -22,7 +22,15 @@ public static class Program
 		while (Application.isPlaying && (line = input.ReadLine()) != null)
 		{
 			Play(line);
-			Console.WriteLine(Screen());
+			GameManager gameManager = GameObject.Find("Game Manager").GetComponent<GameManager>();
+			Transform player = GameObject.Find("Player").transform;
+			Console.WriteLine(gameManager.depthText.text + "  health " + gameManager.healthBar.value + "/" + gameManager.healthBar.maxValue
+				+ (gameManager.endButtons.activeSelf ? "  [restart] [quit]" : "")
+				+ "\nship " + player.position + "  reticle " + player.GetComponent<PlayerController>().targetIcon.position
+				+ "  speed " + gameManager.speed.ToString("0.00")
+				+ "  field of view " + GameObject.Find("Main Camera").GetComponent<Camera>().fieldOfView.ToString("0.0"));
+			foreach (GameObject o in GameObject.all)
+				if (o.transform.parent == null && o.activeSelf) Console.WriteLine("  " + o.name + " " + o.transform.position);
 		}
 	}
 
@@ -30,10 +38,11 @@ public static class Program
 	public static void Play(string line)
 	{
 		string[] words = line.Trim().Split(' ');
+		float Key(string word) => words.Contains(word) ? 1 : 0;
 		GameManager gameManager = GameObject.Find("Game Manager").GetComponent<GameManager>();
-		if (gameManager.endButtons.activeSelf && (words.Contains("restart") || words.Contains("quit")))
+		if (gameManager.endButtons.activeSelf && (words[0] == "restart" || words[0] == "quit"))
 		{
-			if (words.Contains("restart")) gameManager.Restart();
+			if (words[0] == "restart") gameManager.Restart();
 			else gameManager.Quit();
 			Frame.Step();
 			return;
@@ -41,27 +50,13 @@ public static class Program
 		int.TryParse(words[0], out int frames);
 		for (int i = 0; i < frames; i++)
 		{
-			Input.axes["Horizontal"] = (words.Contains("right") ? 1 : 0) - (words.Contains("left") ? 1 : 0);
-			Input.axes["Vertical"] = (words.Contains("up") ? 1 : 0) - (words.Contains("down") ? 1 : 0);
+			Input.axes["Horizontal"] = Key("right") - Key("left");
+			Input.axes["Vertical"] = Key("up") - Key("down");
 			Input.buttons.Clear();
 			if (words.Contains("fall")) Input.buttons.Add("Fall");
 			if (words.Contains("shoot") && i == 0) Input.buttons.Add("Shoot");
 			Frame.Step();
 		}
-	}
-
-	public static string Screen()
-	{
-		GameManager gameManager = GameObject.Find("Game Manager").GetComponent<GameManager>();
-		PlayerController player = GameObject.Find("Player").GetComponent<PlayerController>();
-		string screen = gameManager.depthText.text + "  health " + gameManager.healthBar.value + "/" + gameManager.healthBar.maxValue
-			+ (gameManager.endButtons.activeSelf ? "  [restart] [quit]" : "")
-			+ "\nship " + player.transform.position + "  reticle " + player.targetIcon.position
-			+ "  speed " + gameManager.speed.ToString("0.00")
-			+ "  field of view " + GameObject.Find("Main Camera").GetComponent<Camera>().fieldOfView.ToString("0.0");
-		foreach (GameObject o in GameObject.all)
-			if (o.transform.parent == null && o.activeSelf) screen += "\n  " + o.name + " " + o.transform.position;
-		return screen;
 	}
 
 	public static void Build()
@@ -92,10 +87,10 @@ public static class Program
 
 		GameObject ledgeGroup = Prefab("Ledge Group", 0);
 		ledgeGroup.AddComponent<MovingObstacle>();
-		GameObject ledge = Solid(Child(ledgeGroup, "Model", -3), 1.5f);
+		GameObject ledge = Solid(Child(ledgeGroup, "Model", -3), 1);
 		ledge.tag = "Obstacle";
 		ledge.AddComponent<Ledge>().hurtParticles = hurtParticles;
-		GameObject enemyObject = Solid(Child(ledgeGroup, "Enemy", -1.5f), 0.4f);
+		GameObject enemyObject = Solid(Child(ledgeGroup, "Enemy", -1.25f), 0.4f);
 		enemyObject.tag = "Obstacle";
 		Enemy enemy = enemyObject.AddComponent<Enemy>();
 		enemy.bullet = enemyBullet;

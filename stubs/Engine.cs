@@ -99,7 +99,6 @@ namespace UnityEngine
 	{
 		internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-		// The nearest collider on the ray, of an active object whose layer is in the mask.
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask)
 		{
 			hit = new RaycastHit { distance = maxDistance };
@@ -117,7 +116,6 @@ namespace UnityEngine
 			return hit.transform != null;
 		}
 
-		// Bodies move, then OnTriggerEnter goes to both objects of each pair that starts to overlap.
 		internal static void Step()
 		{
 			foreach (Rigidbody body in GameObject.All<Rigidbody>())
@@ -163,7 +161,6 @@ namespace UnityEngine.SceneManagement
 		public string name;
 	}
 
-	// LoadScene empties the scene and runs the builder that the host registered.
 	public static class SceneManager
 	{
 		public static Action builder;

@@ -1,6 +1,7 @@
 // A plain stand-in for the engine's scene objects: game objects, components, behaviours and transforms.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -77,13 +78,7 @@ namespace UnityEngine
 
 		public static GameObject Find(string name) => all.Find(o => o.name == name && o.active);
 
-		internal static List<T> All<T>()
-		{
-			List<T> found = new List<T>();
-			foreach (GameObject o in all)
-				if (o.active) foreach (Component c in o.components) if (c is T t) found.Add(t);
-			return found;
-		}
+		internal static List<T> All<T>() => all.FindAll(o => o.active).SelectMany(o => o.components).OfType<T>().ToList();
 
 		public void SetActive(bool value) { activeSelf = value; }
 
