@@ -94,8 +94,8 @@ namespace UnityEngine
 		internal bool Send(string methodName, object value)
 		{
 			bool received = false;
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour behaviour) received |= behaviour.Receive(methodName, value);
+			foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToArray())
+				received |= behaviour.Receive(methodName, value);
 			return received;
 		}
 	}
