@@ -51,8 +51,8 @@ public class Door : MonoBehaviour
 			Material leftMaterial = leftDoor.GetComponent<Renderer>().material;
 			Material rightMaterial = rightDoor.GetComponent<Renderer>().material;
 			
-			Color o = leftMaterial.color;
-			Color c = new Color(o.r, o.g, o.b, opacity);
+			Color color = leftMaterial.color;
+			Color c = new Color(color.r, color.g, color.b, opacity);
 			
 			leftMaterial.color = c;
 			rightMaterial.color = c;
